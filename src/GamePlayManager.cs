@@ -59,6 +59,7 @@ public class GamePlayManager : MonoBehaviour
 
         //Update Camera Target Refrence for the current active car
         FindObjectOfType<RCC_Camera>().playerCar = Buses[GameManager.instance.selectedBus + 1].transform;
+        ChangeCam();
         
         //Load Interstitial
         Admob.Instance().loadInterstitial();
