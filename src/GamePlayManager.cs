@@ -365,7 +365,8 @@ public class GamePlayManager : MonoBehaviour
         if(Heyzap.HZIncentivizedAd.IsAvailable())
         {
             // With Heyzap the ad is shown from the listener on "available"; heyzaponce lets this
-            // happen only once for this manager.
+            // happen only once for each tap.
+            heyzaponce = false;
             Heyzap.HZIncentivizedAd.AdDisplayListener listener = delegate (string state, string tag)
             {
                 if (state.Equals("available") && !heyzaponce)
@@ -432,7 +433,7 @@ public class GamePlayManager : MonoBehaviour
         int cashEarned = PlayerPrefs.GetInt("Cash");
         cashEarned += 500;
         PlayerPrefs.SetInt("Cash", cashEarned);
-        // The label is set to a fixed "1000" while the stored total grows by 500.
-        this.cashEarned.text = "1000";
+        // The label shows the 500 added to the stored total.
+        this.cashEarned.text = "500";
     }   //end of func
 }

@@ -303,9 +303,17 @@ public class JobTests
         Game();
         Do("set " + ready + " true", "set Advertisement.result " + result, "click GamePlayManager ViewAd");
         Assert.Equal(pays ? 500 : 0, PlayerPrefs.GetInt("Cash"));
-        Assert.Equal(pays ? "1000" : null, GamePlayManager.instance.cashEarned.text);
+        Assert.Equal(pays ? "500" : null, GamePlayManager.instance.cashEarned.text);
         Assert.Equal(pays, Logged("Cheers: play"));
         Assert.Equal(notAvailable, Logged("AdsNotAvailable: trigger Show Level Locked") && Logged("Error: play"));
+    }
+
+    [Fact]
+    public void HeyzapRewardedVideoShowsOnEveryTap()
+    {
+        Game();
+        Do("set HZIncentivizedAd.ready true", "click GamePlayManager ViewAd", "click GamePlayManager ViewAd");
+        Assert.Equal(1000, PlayerPrefs.GetInt("Cash"));
     }
 
     [Fact]
