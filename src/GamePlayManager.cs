@@ -360,7 +360,7 @@ public class GamePlayManager : MonoBehaviour
     public void ViewAd(string zone = "rewardedVideo")
     {
         var options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
 
         if(Heyzap.HZIncentivizedAd.IsAvailable())
         {
@@ -409,7 +409,7 @@ public class GamePlayManager : MonoBehaviour
         Heyzap.HZIncentivizedAd.Fetch();
     }
 
-    private void AdCallbackhanler(ShowResult result)
+    private void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {
