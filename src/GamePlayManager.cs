@@ -284,7 +284,7 @@ public class GamePlayManager : MonoBehaviour
         SoundManager.instance.adCounter++;
         if (SoundManager.instance.adCounter == 1 || SoundManager.instance.adCounter == 2)
         {
-            UnityFirst();
+            VungleFirst();
         }
         else if (SoundManager.instance.adCounter == 3)
         {
@@ -297,7 +297,7 @@ public class GamePlayManager : MonoBehaviour
     /// Tries the networks in order: Vungle, Unity Ads, Heyzap, AdMob, and StartApp last when none
     /// is ready.
     /// </summary>
-    void UnityFirst()
+    void VungleFirst()
     {
         if(Vungle.isAdvertAvailable("YOUR_VUNGLE_PLACEMENT_ID"))
         {
